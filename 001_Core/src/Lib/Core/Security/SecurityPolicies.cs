@@ -1,0 +1,7 @@
+namespace Caldarel.Equinox.Security {
+	public enum SecurityPolicies : byte {
+		None,
+		Implicit,
+		Explicit
+	}
+}
