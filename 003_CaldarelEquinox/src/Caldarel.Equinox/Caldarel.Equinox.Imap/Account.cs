@@ -36,43 +36,35 @@ namespace Caldarel.Equinox.Imap {
 
         // Gives each mailbox's full name with its hierarchy delimiter ('\0' where the server has none).
         public IList<KeyValuePair<string, char>> ListMailboxes() {
-            var mailboxes = new List<KeyValuePair<string, char>>();
-            using (var client = new TcpClient(Host, Port)) {
-                var stream = Login(client);
-                foreach (var response in Execute(stream, "LIST \"\" \"*\"")) {
-                    var match = ListPattern.Match(response);
-                    if (match.Success) {
-                        var name = Regex.Replace(match.Groups[2].Value.Trim(Characters.Quote), @"\\(.)", "$1");
-                        mailboxes.Add(new KeyValuePair<string, char>(name, match.Groups[1].Value.FirstOrDefault()));
-                    }
-                }
-                Execute(stream, "LOGOUT");
-            }
-            return mailboxes;
+            return Session(stream => Execute(stream, "LIST \"\" \"*\"")
+                .Select(response => ListPattern.Match(response))
+                .Where(match => match.Success)
+                .Select(match => new KeyValuePair<string, char>(
+                    Regex.Replace(match.Groups[2].Value.Trim(Characters.Quote), @"\\(.)", "$1"),
+                    match.Groups[1].Value.FirstOrDefault()))
+                .ToList());
         }
 
         // Gives the Subject, From and Date fields of each message in the mailbox, read-only.
         public IList<CaseInsensitiveStringDictionary> FetchHeaders(string mailbox) {
-            var messages = new List<CaseInsensitiveStringDictionary>();
-            using (var client = new TcpClient(Host, Port)) {
-                var stream = Login(client);
-                if (!Execute(stream, "EXAMINE " + Quote(mailbox)).Contains("* 0 EXISTS")) {
-                    foreach (var response in Execute(stream, "FETCH 1:* (BODY.PEEK[HEADER.FIELDS (SUBJECT FROM DATE)])")) {
-                        if (response.Contains(" FETCH ")) {
-                            messages.Add(ParseHeader(response.Substring(response.IndexOf(Characters.CurlyClosedBracket) + 1)));
-                        }
-                    }
-                }
-                Execute(stream, "LOGOUT");
-            }
-            return messages;
+            return Session(stream => Execute(stream, "EXAMINE " + Quote(mailbox)).Contains("* 0 EXISTS")
+                ? new List<CaseInsensitiveStringDictionary>()
+                : Execute(stream, "FETCH 1:* (BODY.PEEK[HEADER.FIELDS (SUBJECT FROM DATE)])")
+                    .Where(response => response.Contains(" FETCH "))
+                    .Select(response => ParseHeader(response.Substring(response.IndexOf(Characters.CurlyClosedBracket) + 1)))
+                    .ToList());
         }
 
-        private Stream Login(TcpClient client) {
-            var stream = client.GetStream();
-            ReadResponse(stream);
-            Execute(stream, "LOGIN " + Quote(Username) + Characters.Space + Quote(Password));
-            return stream;
+        // Logs in on a new connection, does the work, logs out; the connection is closed in every case.
+        private T Session<T>(Func<Stream, T> work) {
+            using (var client = new TcpClient(Host, Port)) {
+                var stream = client.GetStream();
+                ReadResponse(stream);
+                Execute(stream, "LOGIN " + Quote(Username) + Characters.Space + Quote(Password));
+                var result = work(stream);
+                Execute(stream, "LOGOUT");
+                return result;
+            }
         }
 
         #endregion
