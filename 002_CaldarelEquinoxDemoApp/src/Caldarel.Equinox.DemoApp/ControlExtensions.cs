@@ -4,11 +4,11 @@ using System.Windows.Forms;
 namespace Caldarel.Equinox.DemoApp {
     internal static class ControlExtensions {
         public static void Invoke(this Control control, Action action) {
-            control.Invoke((Delegate) action);
+            control.Invoke(action);
         }
 
         public static void BeginInvoke(this Control control, Action action) {
-            control.BeginInvoke((Delegate)action);
+            control.BeginInvoke(action);
         }
     }
 }

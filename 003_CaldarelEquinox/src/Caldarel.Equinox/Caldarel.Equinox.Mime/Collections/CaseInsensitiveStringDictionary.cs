@@ -1,10 +1,9 @@
-using System.Diagnostics.CodeAnalysis;
-
 namespace Caldarel.Equinox.Mime.Collections {
     #region Using Directives
 
     using System.Collections;
     using System.Collections.Generic;
+    using System.Diagnostics.CodeAnalysis;
 
     #endregion
 
@@ -99,7 +98,7 @@ namespace Caldarel.Equinox.Mime.Collections {
         [SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope"),
          SuppressMessage("Microsoft.Design", "CA1020:AvoidNamespacesWithFewTypes")]
         public IEnumerator<KeyValuePair<string, string>> GetEnumerator() {
-            return (IEnumerator<KeyValuePair<string, string>>)_innerDictionary.GetEnumerator();
+            return _innerDictionary.GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator() {

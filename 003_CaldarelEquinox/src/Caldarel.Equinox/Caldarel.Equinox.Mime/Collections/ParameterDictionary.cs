@@ -25,8 +25,7 @@ namespace Caldarel.Equinox.Mime.Collections {
 
             using (var writer = new StringWriter()) {
                 var first = this.First();
-                var result = string.Format("{0}={1};", first.Key, first.Value);
-                writer.WriteLine(result);
+                writer.WriteLine(string.Format("{0}={1};", first.Key, first.Value));
 
                 for (var i = 1; i < Count; i++) {
                     var kvp = this.ElementAt(i);
@@ -85,15 +84,12 @@ namespace Caldarel.Equinox.Mime.Collections {
             #region Instance Methods
 
             public override string ToString() {
-                string result;
                 using (var writer = new StringWriter(new StringBuilder())) {
                     foreach (var p in _parameters) {
-                        var line = p.Value.ToString();
-                        writer.Write(line);
+                        writer.Write(p.Value.ToString());
                     }
-                    result = writer.ToString();
+                    return writer.ToString();
                 }
-                return result;
             }
 
             #endregion
